@@ -43,7 +43,7 @@ namespace Dynamic2D.Example
         {
             if (other is Shot)
             {
-                Console.WriteLine("Rock at ({0:0}, {1:0}) hit by a shot", position.X, position.Y);
+                Console.WriteLine("Rock at ({0}, {1}) hit by a shot", (int)position.X, (int)position.Y);
                 RemoveFromGame();
                 other.RemoveFromGame();
             }
