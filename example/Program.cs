@@ -89,7 +89,8 @@ namespace Dynamic2D.Example
 
         protected override void UpdateGame(GameTime gameTime)
         {
-            ship.velocity = Game.Vector2FromAngle(ship.rotation) * 80.0f;
+            Vector2 heading = Game.Vector2FromAngle(ship.rotation);
+            ship.velocity = heading * 80.0f;
             if (PlayTime >= nextShot)
             {
                 nextShot = PlayTime + TimeSpan.FromSeconds(0.4);
@@ -97,7 +98,7 @@ namespace Dynamic2D.Example
                 shot.owner = ship;
                 shot.position = ship.TransformLocalToWorld(new Vector2(0.0f, -20.0f));
                 shot.rotation = ship.rotation;
-                shot.velocity = Game.Vector2FromAngle(ship.rotation) * 300.0f;
+                shot.velocity = heading * 300.0f;
                 shot.AddToGame(this);
             }
             cameraPosition = ship.position;
