@@ -47,10 +47,10 @@ namespace Dynamic2D
             Remainder %= 1.0f / Animation.fps;
         }
 
-        /// Draw this animation's current frame.
+        /// Draw this animation's current frame, or its last frame once a non-repeating one has ended.
         public void Draw( Game game, Vector2 position, float rotation, float scale, float layerDepth )
         {
-            game.DrawObject(Animation.Sprites[Frame],position,rotation,scale,layerDepth);
+            game.DrawObject(Animation.Sprites[Math.Min(Frame, Animation.Sprites.Length - 1)],position,rotation,scale,layerDepth);
         }
 
         /// Whether or not we've hit the end of a non-repeating animation.

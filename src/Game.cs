@@ -27,15 +27,15 @@ namespace Dynamic2D
         }
 
         /// <summary>
-        /// Angle of a vector == Atan2(-Vector.X, Vector.Y)
+        /// Angle of a vector == Atan2(Vector.X, -Vector.Y)
         /// </summary>
         /// <param name="vector">
         ///  Represents a 2D Vector Dimensional Value
         /// </param>
         public static float AngleFromVector2(Vector2 vector)
         {
-            // Follows Atan2(-X, Y) as written, so it is not guaranteed to invert Vector2FromAngle.
-            return (float)Math.Atan2((double)-vector.X,(double)vector.Y);
+            // Inverts Vector2FromAngle, so (0, -1) gives 0 and (1, 0) gives pi/2.
+            return (float)Math.Atan2((double)vector.X,(double)-vector.Y);
         }
 
         GraphicsDeviceManager graphicsManager;                  // Global Manager for any and all Graphical Operations

@@ -1,4 +1,3 @@
-using System;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -18,9 +17,10 @@ namespace Dynamic2D.Tests
         }
 
         [Fact]
-        public void AngleFromVector2IsAtan2OfMinusXAndY()
+        public void AngleFromVector2InvertsVector2FromAngle()
         {
-            Assert.Equal((float)Math.Atan2(-3.0, 4.0), Game.AngleFromVector2(new Vector2(3.0f, 4.0f)), 5);
+            Assert.Equal(0.0f, Game.AngleFromVector2(new Vector2(0.0f, -1.0f)), 5);
+            Assert.Equal(MathHelper.PiOver2, Game.AngleFromVector2(new Vector2(3.0f, 0.0f)), 5);
         }
 
         [Fact]

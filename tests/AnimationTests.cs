@@ -1,4 +1,5 @@
 using System;
+using Microsoft.Xna.Framework;
 using Xunit;
 
 namespace Dynamic2D.Tests
@@ -35,6 +36,30 @@ namespace Dynamic2D.Tests
             Assert.False(once.HasEnded());
             once.Update(TimeSpan.FromSeconds(0.25));
             Assert.True(once.HasEnded());
+        }
+
+        public class Animated : GameObject
+        {
+            public AnimationInstance animation;
+            public Animated(GameObjectBase _BaseObject) : base(_BaseObject) { }
+            public override void Draw(GameTime gameTime) => animation.Draw(game, position, rotation, scale, layerDepth);
+        }
+
+        [Fact]
+        public void EndedAnimationHoldsItsLastFrame()
+        {
+            using (TestGame game = new TestGame())
+            {
+                Animated rock = game.Add<Animated>(Vector2.Zero);
+                Sprite[] frames = { new Sprite(game.white, Color.Red), new Sprite(game.white, Color.Lime) };
+                rock.animation = new AnimationInstance(new Animation { Sprites = frames, fps = 4.0f });
+                rock.animation.Update(TimeSpan.FromSeconds(1.0));
+                Assert.True(rock.animation.HasEnded());
+
+                game.RunOneFrame();
+
+                Assert.Equal(Color.Lime, game.Pixel(TestGame.Size / 2, TestGame.Size / 2));
+            }
         }
     }
 }
