@@ -23,7 +23,7 @@ namespace Dynamic2D
         public static Vector2 Vector2FromAngle(float fAngle)
         {
             // Angle 0 points up (0, -1) because screen Y grows downward. pi/2 gives (1, 0).
-            return new Vector2((float)Math.Sin((double)fAngle), (float)-Math.Cos((double)fAngle));
+            return new Vector2((float)Math.Sin(fAngle), (float)-Math.Cos(fAngle));
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Dynamic2D
         public static float AngleFromVector2(Vector2 vector)
         {
             // Inverts Vector2FromAngle, so (0, -1) gives 0 and (1, 0) gives pi/2.
-            return (float)Math.Atan2((double)vector.X,(double)-vector.Y);
+            return (float)Math.Atan2(vector.X,-vector.Y);
         }
 
         GraphicsDeviceManager graphicsManager;                  // Global Manager for any and all Graphical Operations

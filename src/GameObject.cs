@@ -53,8 +53,8 @@ namespace Dynamic2D
         {
             // Standard 2D rotation by the object's angle. For rotation = pi/2, local (1, 0)
             // becomes about (0, 1) before the position is added.
-            Vector2 rotated = new Vector2((float)Math.Cos((double)rotation)*local.X + (float)-Math.Sin((double)rotation)*local.Y,
-                                          (float)Math.Sin((double)rotation)*local.X + (float)Math.Cos((double)rotation)*local.Y);
+            Vector2 rotated = new Vector2((float)Math.Cos(rotation)*local.X + (float)-Math.Sin(rotation)*local.Y,
+                                          (float)Math.Sin(rotation)*local.X + (float)Math.Cos(rotation)*local.Y);
             return rotated + position; 
         }
 
