@@ -30,7 +30,7 @@ namespace Dynamic2D
         /// Angle of a vector == Atan2(Vector.X, -Vector.Y)
         /// </summary>
         /// <param name="vector">
-        ///  Represents a 2D Vector Dimensional Value
+        ///  Vector whose direction is measured
         /// </param>
         public static float AngleFromVector2(Vector2 vector)
         {
@@ -38,8 +38,8 @@ namespace Dynamic2D
             return (float)Math.Atan2(vector.X,-vector.Y);
         }
 
-        GraphicsDeviceManager graphicsManager;                  // Global Manager for any and all Graphical Operations
-        public SpriteBatch spriteBatch { get; protected set; }  // 2D Graphics Endpoint Consumer for all Rasterization Operations
+        GraphicsDeviceManager graphicsManager;                  // Sets up the window and the graphics device
+        public SpriteBatch spriteBatch { get; protected set; }  // Draws every sprite of the frame
 
         public bool bPause = false;                             // Whether or not the game is paused
 

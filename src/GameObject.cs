@@ -113,7 +113,7 @@ namespace Dynamic2D
         /// Called every frame to simulate this game object.
         public virtual void Update(GameTime gameTime)
         {
-            /// Superclasses should call the base version (which updates the position)
+            /// Subclasses should call the base version (which updates the position)
             /// after its own update.
             position += velocity * (float)gameTime.ElapsedGameTime.TotalSeconds;
             // Both steps scale by elapsed seconds, so velocity is in world units per second and
